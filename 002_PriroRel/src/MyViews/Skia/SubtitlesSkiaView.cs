@@ -295,10 +295,6 @@ namespace PriroRel.MyViews.Skia
                     char ch = text[p];
                     if (ch >= 16 && ch <= 23)
                     {
-                        fColor = GetColor(ch - 16);
-                        // The first four colours get a white outline and the rest a black one,
-                        // keeping the outline in contrast with the text.
-                        fpColor = ch - 16 >= 4 ? SKColors.Black : SKColors.White;
                         posEnd = p;
                         break;
                     }
@@ -352,7 +348,12 @@ namespace PriroRel.MyViews.Skia
                 {
                     char ch = text[posEnd];
                     if (ch >= 16 && ch <= 23)
+                    {
                         fColor = GetColor(ch - 16);
+                        // The first four colours get a white outline and the rest a black one,
+                        // keeping the outline in contrast with the text.
+                        fpColor = ch - 16 >= 4 ? SKColors.Black : SKColors.White;
+                    }
                     posBegin = posEnd + 1;
                 }
             }

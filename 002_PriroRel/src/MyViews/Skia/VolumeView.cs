@@ -131,7 +131,7 @@ namespace PriroRel.MyViews.Skia
                         Style = SKPaintStyle.Fill
                     })
                     {
-                        paint.Color = isDisabledColor ? _BackInMuteColor : _BackInMuteColor;
+                        paint.Color = isDisabledColor ? _BackInMuteColor : _BackColor;
 
                         canvas.DrawPath(path, paint);
                         paint.Color = frameColor;

@@ -1,0 +1,2 @@
+// Namespaces that the views open and whose classes this part of the program does not use.
+namespace BaseGui { }
