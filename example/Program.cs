@@ -40,6 +40,7 @@ namespace PriroRel.Example
             TimeShift(Numbers(settings["timeshift"]));
             Volume(Numbers(settings["volume"]), bool.Parse(settings["mute"]));
             Zoom(Numbers(settings["zoom"]));
+            EpgEvents(settings["epg-events"].Split('|'), settings["epg-keys"].Split(' ', StringSplitOptions.RemoveEmptyEntries));
             return 0;
         }
 
@@ -161,6 +162,26 @@ namespace PriroRel.Example
             foreach (var f in v)
                 Touch(view, f, SKTouchAction.Pressed);
             Save(view, "zoom-touched");
+        }
+
+        static void EpgEvents(string[] titles, string[] keys)
+        {
+            Console.WriteLine("EPG events list:");
+            var events = new EPG.Data.EpgEventList();
+            var begin = DateTime.UtcNow.Date.AddHours(18);
+            foreach (var title in titles)
+                events.Add(new EPG.Data.EpgEvent { UtcTime = begin.AddHours(events.Count), UtcEndTime = begin.AddHours(events.Count + 1), Title = title });
+            var list = new PriroRel.MyViews.UIEPG.NativeEpgEventsListView2(events);
+            var view = list._NativeView;
+            view.OnEventClick += (index, ev) => Console.WriteLine($"  clicked item {index}: {ev.Title} at {ev.UtcTime:HH:mm}");
+            list.Layout(new Rectangle(0, 0, 300, 200));
+            view.IMyFocusable_OnFocuse(true);
+            Console.WriteLine($"  {events.Count} events, focused {view._FormsMyControlHelper.IsFocused}");
+            foreach (var key in keys)
+            {
+                bool handled = view.IMyFocusable_OnMyKeyCode(new UIC.Helpers.UICKeyEventArgs(Enum.Parse<ProgTV.EnumID>(key), 0, true));
+                Console.WriteLine($"  key {key}: {(handled ? "handled" : "not handled")}, current item {view.Renderer.IBaseListKeyImpOwner_GetCurrentItemIndex()}");
+            }
         }
     }
 }

@@ -14,11 +14,22 @@ namespace PriroRel.MyViews.Helpers
         public bool IsFocusable;
         public bool IsPressEfect;
         public bool IsFocusEfect;
+        public bool IsFocused;
 
         public FormsMyControlHelper(View view, Color background)
         {
             _View = view;
             _Background = background;
+        }
+
+        /// <summary>
+        /// Records the view's focus; with the focus effect on, a focused view takes the focus colour.
+        /// </summary>
+        public void OnFocused3(bool hasFocus)
+        {
+            IsFocused = hasFocus;
+            if (IsFocusEfect)
+                _View.BackgroundColor = hasFocus ? PriroRel.MyColors.FocusedColor : _Background;
         }
     }
 }
