@@ -1,10 +1,12 @@
+using System;
+using UIC.Helpers;
 using Xamarin.Forms;
 
 namespace PriroRel.MyViews.Helpers
 {
     /// <summary>
     /// The navigation and touch flags of one Forms view, which the native renderers read to decide
-    /// which input the view gets.
+    /// which input the view gets, and the entries through which they hand that input to the view.
     /// </summary>
     public class FormsMyControlHelper
     {
@@ -15,6 +17,15 @@ namespace PriroRel.MyViews.Helpers
         public bool IsPressEfect;
         public bool IsFocusEfect;
         public bool IsFocused;
+        public bool IsTouchNeeded;
+        public bool IsClickable;
+        public bool IsLongClickable;
+        public bool IsPressed;
+
+        /// <summary>Receives touches in dip when IsTouchNeeded is set.</summary>
+        public MyTouchDipHandler MyTouchDip;
+        public event EventHandler Click;
+        public event EventHandler LongClick;
 
         public FormsMyControlHelper(View view, Color background)
         {
@@ -30,6 +41,41 @@ namespace PriroRel.MyViews.Helpers
             IsFocused = hasFocus;
             if (IsFocusEfect)
                 _View.BackgroundColor = hasFocus ? PriroRel.MyColors.FocusedColor : _Background;
+        }
+
+        public void CallClick()
+        {
+            Click?.Invoke(_View, EventArgs.Empty);
+        }
+
+        public void CallLongClick()
+        {
+            LongClick?.Invoke(_View, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// With the press effect on, a pressed view takes the focus colour until it is released.
+        /// </summary>
+        public void OnPressed()
+        {
+            IsPressed = true;
+            if (IsPressEfect)
+                _View.BackgroundColor = PriroRel.MyColors.FocusedColor;
+        }
+
+        public void OnReleased()
+        {
+            if (IsPressed && IsPressEfect)
+                _View.BackgroundColor = IsFocused && IsFocusEfect ? PriroRel.MyColors.FocusedColor : _Background;
+            IsPressed = false;
+        }
+
+        /// <summary>
+        /// Hands a key to the view when it takes part in focus navigation; the result tells whether it was used.
+        /// </summary>
+        public bool CallKeyPress(UICKeyEventArgs args)
+        {
+            return (_View as IMyFocusable)?.IMyFocusable_OnMyKeyCode(args) ?? false;
         }
     }
 }
