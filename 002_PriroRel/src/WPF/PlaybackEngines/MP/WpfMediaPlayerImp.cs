@@ -683,8 +683,9 @@ namespace PriroRel.WPF.PlaybackEngines.MP
         }
 
         /// <summary>
-        /// Refreshes the cached position from the element and keeps the previous value if reading
-        /// it throws. A duration of TimeSpan.MaxValue becomes -1 second so it fails the
+        /// Refreshes the cached position and duration from the element and keeps the previous
+        /// position if reading it throws. A duration that is not a time span (a live stream, or
+        /// one not yet known) counts as TimeSpan.MaxValue, which becomes -1 second so it fails the
         /// positive-duration test. When an event is given, it is signalled after the fields are
         /// updated, for a waiting caller.
         /// </summary>
@@ -694,6 +695,8 @@ namespace PriroRel.WPF.PlaybackEngines.MP
             try
             {
                 _LastPosition = _MediaElement.Position;
+                System.Windows.Duration d = _MediaElement.NaturalDuration;
+                duration = d.HasTimeSpan ? d.TimeSpan : TimeSpan.MaxValue;
             }
             catch (Exception)
             {
