@@ -19,7 +19,7 @@ namespace PriroRel.Tests
             Assert.Equal(UIOptions.EStartupWindowPosition.LastPosition, UIOptions.StartupWindowPosition);
             UIOptions.Ini.WriteString("MainAppWnd", "pos", "10:20:800:600");
             UIOptions.Ini.WriteBool("MainAppWnd", "fs", true);
-            UIOptions.StartupWindowPosition = UIOptions.EStartupWindowPosition.Fullscreen;
+            UIOptions.Ini.WriteString("UI", "StartupWindowPosition", "Fullscreen");
 
             UIOptions.Ini = new IniFile(file);
             Assert.Equal("10:20:800:600", UIOptions.Ini.ReadString("MainAppWnd", "pos", ""));

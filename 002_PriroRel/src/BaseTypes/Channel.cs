@@ -7,7 +7,6 @@ namespace BaseTypes
     /// </summary>
     public class Channel
     {
-        public string Name;
         public string Url;
 
         /// <summary>The placeholder URL of a channel whose real URL comes later.</summary>

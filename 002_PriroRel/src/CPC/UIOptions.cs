@@ -20,7 +20,6 @@ namespace CPC
         public static EStartupWindowPosition StartupWindowPosition
         {
             get { return ReadEnum(nameof(StartupWindowPosition), EStartupWindowPosition.LastPosition); }
-            set { Ini.WriteString("UI", nameof(StartupWindowPosition), value.ToString()); }
         }
 
         public static BaseTypes.ChannelsTreeFormat.ETreeLayoutStyle ChListStyleForLogos
