@@ -95,6 +95,7 @@ namespace PriroRel.Example
             Save(view, "subtitles-bitmap");
 
             Touch(view, 0.5, SKTouchAction.Pressed);
+            Touch(view, 0.5, SKTouchAction.Released);
             view.OnDestroy();
         }
 

@@ -56,6 +56,23 @@ namespace PriroRel.Tests
         }
 
         [Fact]
+        public void PaintWaitsWhileTheDecoderThreadHoldsTheSubtitles()
+        {
+            var view = Layout(new SubtitlesSkiaView(), 400, 200);
+            var bitmap = new SKBitmap(20, 20);
+            bitmap.Erase(SKColors.Orange);
+            view.UpdateBitmap(new BitmapSubtitlesParams { Bitmap = bitmap, Left = 0.2f, Top = 0.5f, Right = 0.4f, Bottom = 0.7f });
+            var paint = new System.Threading.Thread(view.InvalidateSurface);
+            // UpdateBitmap and SetLines3 dispose the bitmaps while they hold the view.
+            lock (view)
+            {
+                paint.Start();
+                Assert.False(paint.Join(300));
+            }
+            paint.Join();
+        }
+
+        [Fact]
         public void TapIsReportedOnlyWithAClickHandlerAndColourChangesReachTheView()
         {
             var view = Layout(new SubtitlesSkiaView(), 400, 200);
@@ -65,10 +82,13 @@ namespace PriroRel.Tests
 
             int clicks = 0;
             view.SetLongPressEvent(() => clicks++, null);
-            touch = new SKTouchEventArgs(1, SKTouchAction.Pressed, new SKPoint(10, 10), true);
-            view.OnTouch(touch);
-            Assert.True(touch.Handled);
-            Assert.Equal(1, clicks);
+            foreach (var action in new[] { SKTouchAction.Pressed, SKTouchAction.Moved, SKTouchAction.Released })
+            {
+                touch = new SKTouchEventArgs(1, action, new SKPoint(10, 10), action != SKTouchAction.Released);
+                view.OnTouch(touch);
+                Assert.True(touch.Handled);
+                Assert.Equal(action == SKTouchAction.Released ? 1 : 0, clicks);
+            }
 
             AVSettings.SubtitlesColor = 0xFF00FF00;
             Assert.Equal(new SKColor(0, 255, 0), view.Subtitles_FontColor);
@@ -101,6 +121,8 @@ namespace PriroRel.Tests
             Touch(view, 0.9, SKTouchAction.Released);
             Assert.Equal(new[] { Begin.AddMinutes(30) }, seeks);
             Assert.Equal(TimeShiftTrackBarModel.EState.Normal, view._Model._State);
+            // Past the half-full buffer the scale keeps its own colour.
+            Assert.Equal(MyColors.ThirdColor.ToSkColor(), Pixel(view, 540, 20));
         }
 
         [Fact]

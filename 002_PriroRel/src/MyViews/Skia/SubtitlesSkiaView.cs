@@ -48,14 +48,15 @@ namespace PriroRel.MyViews.Skia
 
         /// <summary>
         /// A touch is consumed only when a click handler is set; otherwise it passes through to
-        /// views underneath.
+        /// views underneath. The click is raised once a tap, on its release.
         /// </summary>
         private void SubtitlesSkiaView_Touch(object sender, SKTouchEventArgs e)
         {
             if (_Click != null)
             {
                 e.Handled = true;
-                _Click.Invoke();
+                if (e.ActionType == SKTouchAction.Released)
+                    _Click.Invoke();
             }
         }
 
@@ -89,7 +90,10 @@ namespace PriroRel.MyViews.Skia
 
         public void OnDestroy()
         {
-            DestoryBitmaps();
+            lock (this)
+            {
+                DestoryBitmaps();
+            }
         }
 
         public void UpdateBitmap(BitmapSubtitlesParams p)
@@ -183,91 +187,95 @@ namespace PriroRel.MyViews.Skia
 
             canvas.Clear(SKColors.Transparent);
 
-            try
+            // The decoder thread replaces and disposes the bitmaps and text under the same lock.
+            lock (this)
             {
-                if (_Bitmaps.Count > 0)
+                try
                 {
-                    using (var paint = new SKPaint()
+                    if (_Bitmaps.Count > 0)
                     {
-                        IsAntialias = true,
-                        FilterQuality = SKFilterQuality.High,
-                    })
-                    {
-                        foreach (var p in _Bitmaps)
+                        using (var paint = new SKPaint()
                         {
-                            SKRect rrr;
-
-                            // At scale 1 the rectangle comes straight from the fractional bitmap
-                            // coordinates. Otherwise it is scaled about its centre. For example,
-                            // left 0.2, right 0.4 at scale 1.5 gives 0.15 to 0.45.
-                            if (Engines.AVSettings.SubtitlesScale == 1.0f)
+                            IsAntialias = true,
+                            FilterQuality = SKFilterQuality.High,
+                        })
+                        {
+                            foreach (var p in _Bitmaps)
                             {
-                                rrr = new SKRect((int)(r * p.Left), (int)(b * p.Top),
-                                (int)(r * p.Right), (int)(b * p.Bottom));
+                                SKRect rrr;
+
+                                // At scale 1 the rectangle comes straight from the fractional bitmap
+                                // coordinates. Otherwise it is scaled about its centre. For example,
+                                // left 0.2, right 0.4 at scale 1.5 gives 0.15 to 0.45.
+                                if (Engines.AVSettings.SubtitlesScale == 1.0f)
+                                {
+                                    rrr = new SKRect((int)(r * p.Left), (int)(b * p.Top),
+                                    (int)(r * p.Right), (int)(b * p.Bottom));
+                                }
+                                else
+                                {
+                                    var w = (p.Right - p.Left) * Engines.AVSettings.SubtitlesScale;
+                                    var h = (p.Bottom - p.Top) * Engines.AVSettings.SubtitlesScale;
+                                    var x = (p.Right + p.Left) / 2.0f - w / 2.0f;
+                                    var y = (p.Top + p.Bottom) / 2.0f - h / 2.0f;
+
+                                    rrr = new SKRect((int)(r * x), (int)(b * y),
+                                    (int)(r * (x + w)), (int)(b * (y + h)));
+                                }
+
+                                canvas.DrawBitmap((SKBitmap)p.Bitmap, rrr, paint);
                             }
-                            else
+                        }
+                    }
+                    else if (!string.IsNullOrEmpty(_Lines))
+                    {
+                        float l = _LeftBorder;
+
+                        using (var paint = new SKPaint()
+                        {
+                            Style = SKPaintStyle.StrokeAndFill,
+                            Typeface = SKTypeface.FromFamilyName("Consolas", SKFontStyle.Bold),
+                            IsAntialias = true
+
+                        })
+                        {
+                            int cpl = _CharsPerLine == 0 ? 40 : _CharsPerLine;
+                            string[] lines = MyStrings.SplitLines(_Lines);
+                            var v = MyStrings.SubsMaxLinesLen(lines);
+                            if (v > cpl)
                             {
-                                var w = (p.Right - p.Left) * Engines.AVSettings.SubtitlesScale;
-                                var h = (p.Bottom - p.Top) * Engines.AVSettings.SubtitlesScale;
-                                var x = (p.Right + p.Left) / 2.0f - w / 2.0f;
-                                var y = (p.Top + p.Bottom) / 2.0f - h / 2.0f;
-
-                                rrr = new SKRect((int)(r * x), (int)(b * y),
-                                (int)(r * (x + w)), (int)(b * (y + h)));
+                                cpl = v;
                             }
+                            float scale = 1;
+                            // The text size is fitted so that up to 40 W characters span the width
+                            // inside the borders, and then the user subtitle scale is applied.
+                            var wTest = DisplayState.DipToPixels(paint.MeasureText("WWWWW")) * (float)Math.Min(40, _CharsPerLine) / 5.0f;
 
-                            canvas.DrawBitmap((SKBitmap)p.Bitmap, rrr, paint);
+                            scale = (float)((float)(r - _LeftBorder * 2) / (float)wTest);
+
+                            paint.TextSize = paint.TextSize * scale * Engines.AVSettings.SubtitlesScale;
+                            wTest = paint.MeasureText("WWWWW") * _CharsPerLine / 5.0f;
+
+                            float yOffset = paint.TextSize + 1;
+                            // Text is anchored to the bottom with room for three lines. One or two
+                            // lines move down one row so they stay near the bottom edge.
+                            float t = b - 3 * yOffset - _LeftBorder;
+                            if (lines.Length <= 2)
+                                t += yOffset;
+
+                            t -= yOffset /2;
+                            float hLeft = (r - wTest) / 2.0f;
+                            foreach (string ln in lines)
+                            {
+                                DrawLine(ln, canvas, paint, hLeft, t);
+                                t += yOffset;
+                            }
                         }
                     }
                 }
-                else if (!string.IsNullOrEmpty(_Lines))
+                catch
                 {
-                    float l = _LeftBorder;
-
-                    using (var paint = new SKPaint()
-                    {
-                        Style = SKPaintStyle.StrokeAndFill,
-                        Typeface = SKTypeface.FromFamilyName("Consolas", SKFontStyle.Bold),
-                        IsAntialias = true
-
-                    })
-                    {
-                        int cpl = _CharsPerLine == 0 ? 40 : _CharsPerLine;
-                        string[] lines = MyStrings.SplitLines(_Lines);
-                        var v = MyStrings.SubsMaxLinesLen(lines);
-                        if (v > cpl)
-                        {
-                            cpl = v;
-                        }
-                        float scale = 1;
-                        // The text size is fitted so that up to 40 W characters span the width
-                        // inside the borders, and then the user subtitle scale is applied.
-                        var wTest = DisplayState.DipToPixels(paint.MeasureText("WWWWW")) * (float)Math.Min(40, _CharsPerLine) / 5.0f;
-
-                        scale = (float)((float)(r - _LeftBorder * 2) / (float)wTest);
-
-                        paint.TextSize = paint.TextSize * scale * Engines.AVSettings.SubtitlesScale;
-                        wTest = paint.MeasureText("WWWWW") * _CharsPerLine / 5.0f;
-
-                        float yOffset = paint.TextSize + 1;
-                        // Text is anchored to the bottom with room for three lines. One or two
-                        // lines move down one row so they stay near the bottom edge.
-                        float t = b - 3 * yOffset - _LeftBorder;
-                        if (lines.Length <= 2)
-                            t += yOffset;
-
-                        t -= yOffset /2;
-                        float hLeft = (r - wTest) / 2.0f;
-                        foreach (string ln in lines)
-                        {
-                            DrawLine(ln, canvas, paint, hLeft, t);
-                            t += yOffset;
-                        }
-                    }
                 }
-            }
-            catch
-            {
             }
         }
 

@@ -86,7 +86,7 @@ namespace PriroRel.MyViews.Skia
             {
                 Style = SKPaintStyle.Fill,
 
-                Color = _FulledBackground
+                Color = _ThirdColor
             })
             {
                 using (SKPath path = new SKPath())

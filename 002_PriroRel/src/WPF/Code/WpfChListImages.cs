@@ -145,8 +145,8 @@ namespace PriroRel.WPF.Code
 
         /// <summary>
         /// Prefers the stream over the file name. OnLoad makes the image read the whole stream
-        /// during EndInit, so the source can be disposed right afterwards. Exceptions are
-        /// swallowed, and any non-null source is disposed.
+        /// during EndInit, so the source can be disposed right afterwards. A source that fails to
+        /// load yields null, and any non-null source is disposed.
         /// </summary>
         public static System.Windows.Media.Imaging.BitmapImage Convert(Tools.ChLogos.MyChLogoSource s)
         {
@@ -178,7 +178,7 @@ namespace PriroRel.WPF.Code
             }
             catch
             {
-
+                ret = null;
             }
 
             s.Dispose();

@@ -43,7 +43,8 @@ namespace PriroRel.WPF.NativeViews.Helpers
             get { return _LastBackground; }
         }
         /// <summary>
-        /// The Color background type paints this value, which starts as Transparent.
+        /// The Color background type paints this value, which starts as Transparent and is set by
+        /// MySetBackgroundColor.
         /// </summary>
         private Xamarin.Forms.Color _OrigenalBackground = Xamarin.Forms.Color.Transparent;
         internal ViewBackgroundHelper(Panel c, bool touchNeeded, MyViews.Helpers.IChangeColor icc)
@@ -54,11 +55,13 @@ namespace PriroRel.WPF.NativeViews.Helpers
         }
 
         /// <summary>
-        /// This writes the brush directly and leaves _LastBackground alone, so a later
-        /// UpdateBackgroundType call with the same type and force false will not replace it.
+        /// This writes the brush directly and keeps the color for the Color type. It leaves
+        /// _LastBackground alone, so a later UpdateBackgroundType call with the same type and
+        /// force false will not replace it.
         /// </summary>
         public void MySetBackgroundColor(Xamarin.Forms.Color color)
         {
+            _OrigenalBackground = color;
             _Control.Background = new SolidColorBrush(color.FormsColor2WPF());
         }
 
@@ -291,7 +294,6 @@ namespace PriroRel.WPF.NativeViews.Helpers
             // allows this view to take it.
             if (_FormsMyControlHelper.IsFocusable)
             {
-                _FormsMyControlHelper.OnPressed();
                 if (PriroRel.Code.FocusManagerForms.IsPossibleFocusable(_View))
                 {
                     PriroRel.Code.FocusManagerForms.DoRequestFocus(_View);
@@ -306,7 +308,7 @@ namespace PriroRel.WPF.NativeViews.Helpers
 
         public void EnableFocusable(bool v)
         {
-            _FormsMyControlHelper.IsFocusable = true;
+            _FormsMyControlHelper.IsFocusable = v;
             _Control.IsHitTestVisible = _FormsMyControlHelper.IsFocusable;
         }
 

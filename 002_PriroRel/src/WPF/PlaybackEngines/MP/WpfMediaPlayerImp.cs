@@ -109,7 +109,7 @@ namespace PriroRel.WPF.PlaybackEngines.MP
 
                     // If the layout already has a size, the handler is called directly so the
                     // element is inserted without waiting for another size change.
-                    if (_StackLayout.Width > 0)
+                    if (_StackLayout != null && _StackLayout.Width > 0)
                     {
                         _StackLayout_SizeChanged(null, null);
                     }
@@ -206,6 +206,7 @@ namespace PriroRel.WPF.PlaybackEngines.MP
 
 
                     MediaPlayerImpOwner.IMediaPlayerImpOwner_SetErrorFromProvider(e.ErrorException.Message);
+                    return;
                 }
             }
 
