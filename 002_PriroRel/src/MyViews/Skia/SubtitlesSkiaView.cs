@@ -187,7 +187,8 @@ namespace PriroRel.MyViews.Skia
 
             canvas.Clear(SKColors.Transparent);
 
-            // The decoder thread replaces and disposes the bitmaps and text under the same lock.
+            // UpdateBitmap and SetLines3, called from the decoder thread, replace the text and
+            // dispose the bitmaps under the same lock.
             lock (this)
             {
                 try
