@@ -134,7 +134,7 @@ namespace PriroRel.Example
             var view = new VolumeView();
             view.VolumeManualChanging += (value, up) => Console.WriteLine($"  volume changed by touch to {value:0.00}{(up ? ", released" : "")}");
             view.Layout(new Rectangle(0, 0, 200, 100));
-            view.SetValume(v[0]);
+            view.SetVolume(v[0]);
             Save(view, "volume");
             for (int i = 1; i < v.Length; i++)
                 Touch(view, v[i], i == v.Length - 1 ? SKTouchAction.Released : SKTouchAction.Moved);
@@ -176,7 +176,7 @@ namespace PriroRel.Example
             var view = list._NativeView;
             view.OnEventClick += (index, ev) => Console.WriteLine($"  clicked item {index}: {ev.Title} at {ev.UtcTime:HH:mm}");
             list.Layout(new Rectangle(0, 0, 300, 200));
-            view.IMyFocusable_OnFocuse(true);
+            view.IMyFocusable_OnFocus(true);
             Console.WriteLine($"  {events.Count} events, focused {view._FormsMyControlHelper.IsFocused}");
             foreach (var key in keys)
             {

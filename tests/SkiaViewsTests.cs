@@ -166,7 +166,7 @@ namespace PriroRel.Tests
             Assert.Equal(new[] { (0.5, false), (1.0, true) }, changes);
 
             // The wedge's value part below (150, 80) has the value colour, the muted one the mute colour.
-            view.SetValume(1);
+            view.SetVolume(1);
             Assert.Equal(MyColors.VolumeValueBackground.ToSkColor(), Pixel(view, 150, 80));
             Audio._m.bMute = true;
             try

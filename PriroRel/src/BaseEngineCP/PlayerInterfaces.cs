@@ -3,7 +3,7 @@ namespace BaseEngineCP
     /// <summary>A player's output that the video panel lays out in pixels.</summary>
     public interface IMyLayoutInterface
     {
-        void MyLayout2(int l, int t, int r, int b, float zoom, bool focrceUpdate, bool needToForegroundInWPF, int shiftX, int shiftY);
+        void MyLayout2(int l, int t, int r, int b, float zoom, bool forceUpdate, bool needToForegroundInWPF, int shiftX, int shiftY);
         void SetGraphID(BaseEngine.GraphID graphID);
         void SetMySurfaceEventsReceiver(IMySurfaceEvents receiver);
         IMySurfaceEvents GetMySurfaceEventsReceiver();

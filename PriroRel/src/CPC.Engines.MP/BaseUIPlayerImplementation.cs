@@ -62,7 +62,7 @@ namespace CPC.Engines.MP
         public void Destroy()
         {
             DestroyMediaPlayer("Destroy", false);
-            OnDestorySurface();
+            OnDestroySurface();
         }
 
         /// <summary>Reports the video's frame size; a negative ratio stands for the forced one.</summary>
@@ -85,9 +85,9 @@ namespace CPC.Engines.MP
         public abstract bool SetSubtitlesTrack(BaseEngineCP.StreamItem item);
         public abstract BaseEngine.MediaProperties intGetMediaInfo();
         public abstract void intUpdateTimeShiftStatus(ref BaseEngine.TimeShiftStatus tss);
-        public abstract BaseEngineCP.IEqualizerImplementation GetOrCreaeteEqualizer(bool force, out bool isPossibleNow);
+        public abstract BaseEngineCP.IEqualizerImplementation GetOrCreateEqualizer(bool force, out bool isPossibleNow);
         public abstract void SetSurface(BaseEngineCP.MySurfaceWrapper s, bool possibleForStartPlayStatus, string debugStr);
-        public abstract void OnDestorySurface();
+        public abstract void OnDestroySurface();
         public abstract void DestroyMediaPlayer(string debugSource, bool forRestart);
     }
 }

@@ -27,9 +27,9 @@ namespace PriroRel.Code
             {
                 if (CurrentFocus == v)
                     return;
-                (CurrentFocus as IMyFocusable)?.IMyFocusable_OnFocuse(false);
+                (CurrentFocus as IMyFocusable)?.IMyFocusable_OnFocus(false);
                 CurrentFocus = v;
-                (v as IMyFocusable)?.IMyFocusable_OnFocuse(true);
+                (v as IMyFocusable)?.IMyFocusable_OnFocus(true);
             }
         }
     }

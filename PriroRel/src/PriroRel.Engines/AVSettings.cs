@@ -15,7 +15,7 @@ namespace PriroRel.Engines
         private static uint _SubtitlesBackRectColorARGB = 0xA0000000;
 
         public static float SubtitlesScale = 1.0f;
-        public static bool bSubtititlesBackRect = false;
+        public static bool bSubtitlesBackRect = false;
 
         public static uint SubtitlesColor
         {

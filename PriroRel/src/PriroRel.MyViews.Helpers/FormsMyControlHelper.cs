@@ -14,8 +14,8 @@ namespace PriroRel.MyViews.Helpers
         private readonly Color _Background;
 
         public bool IsFocusable;
-        public bool IsPressEfect;
-        public bool IsFocusEfect;
+        public bool IsPressEffect;
+        public bool IsFocusEffect;
         public bool IsFocused;
         public bool IsTouchNeeded;
         public bool IsClickable;
@@ -39,7 +39,7 @@ namespace PriroRel.MyViews.Helpers
         public void OnFocused3(bool hasFocus)
         {
             IsFocused = hasFocus;
-            if (IsFocusEfect)
+            if (IsFocusEffect)
                 _View.BackgroundColor = hasFocus ? PriroRel.MyColors.FocusedColor : _Background;
         }
 
@@ -59,14 +59,14 @@ namespace PriroRel.MyViews.Helpers
         public void OnPressed()
         {
             IsPressed = true;
-            if (IsPressEfect)
+            if (IsPressEffect)
                 _View.BackgroundColor = PriroRel.MyColors.FocusedColor;
         }
 
         public void OnReleased()
         {
-            if (IsPressed && IsPressEfect)
-                _View.BackgroundColor = IsFocused && IsFocusEfect ? PriroRel.MyColors.FocusedColor : _Background;
+            if (IsPressed && IsPressEffect)
+                _View.BackgroundColor = IsFocused && IsFocusEffect ? PriroRel.MyColors.FocusedColor : _Background;
             IsPressed = false;
         }
 

@@ -9,7 +9,7 @@ namespace PriroRel.MyViews.Helpers
     public interface IMyFocusable
     {
         bool IMyFocusable_IsFocusable();
-        void IMyFocusable_OnFocuse(bool hasFocus);
+        void IMyFocusable_OnFocus(bool hasFocus);
         Rectangle IMyFocusable_GetCurrentFocusRectOrBounds();
         FormsMyControlHelper IMyFocusable_Get();
         bool IMyFocusable_OnMyKeyCode(UICKeyEventArgs args);

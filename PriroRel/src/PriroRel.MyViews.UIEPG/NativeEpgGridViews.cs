@@ -36,7 +36,7 @@ namespace PriroRel.MyViews.UIEPG
         public interface INativeEpgGridTimeMarkersView
         {
             void Update();
-            int GetRequestHight();
+            int GetRequestHeight();
             void OnDestroy();
             void MyInvalidate();
         }

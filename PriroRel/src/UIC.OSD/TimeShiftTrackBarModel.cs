@@ -48,7 +48,7 @@ namespace UIC.OSD
             _View.InvalidateFromModel();
         }
 
-        public bool IsTimeshiftPressent()
+        public bool IsTimeshiftPresent()
         {
             return _UtcEndTime > _UtcBeginTime && _BufferLevel > 0;
         }
@@ -86,7 +86,7 @@ namespace UIC.OSD
 
         public void View_OnMouseDown(double x, double width)
         {
-            if (!_Enabled || !IsTimeshiftPressent())
+            if (!_Enabled || !IsTimeshiftPresent())
                 return;
             _State = EState.Touched;
             _UtcCurrentTime = PositionToTime(x, width);

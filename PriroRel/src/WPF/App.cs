@@ -45,7 +45,7 @@ class App : Application
         var chList = new NativeEpgGridChListView(model);
         var header = new NativeEpgGridTimeMarkersView(model);
         var headerElement = Xamarin.Forms.Platform.WPF.Platform.CreateRenderer(header).GetNativeElement();
-        headerElement.Height = header.Renderer.GetRequestHight();
+        headerElement.Height = header.Renderer.GetRequestHeight();
         System.Windows.Controls.DockPanel.SetDock(headerElement, System.Windows.Controls.Dock.Top);
         var panel = new System.Windows.Controls.DockPanel();
         panel.Children.Add(headerElement);

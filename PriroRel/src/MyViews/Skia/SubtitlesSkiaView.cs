@@ -43,7 +43,7 @@ namespace PriroRel.MyViews.Skia
             EnableTouchEvents = true;
             Touch += SubtitlesSkiaView_Touch;
 
-            PaintSurface += TimeShiftTrackBarView_PaintSurface;
+            PaintSurface += SubtitlesSkiaView_PaintSurface;
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace PriroRel.MyViews.Skia
         /// <summary>
         /// The bitmaps are owned by this view: each one is disposed and the list emptied.
         /// </summary>
-        private void DestoryBitmaps()
+        private void DestroyBitmaps()
         {
             foreach (var bp in _Bitmaps)
             {
@@ -92,7 +92,7 @@ namespace PriroRel.MyViews.Skia
         {
             lock (this)
             {
-                DestoryBitmaps();
+                DestroyBitmaps();
             }
         }
 
@@ -104,7 +104,7 @@ namespace PriroRel.MyViews.Skia
                 // null, first clears the current set, so null just removes the bitmap subtitles.
                 if (p == null || !p.ext)
                 {
-                    DestoryBitmaps();
+                    DestroyBitmaps();
                 }
                 if (p != null)
                 {
@@ -121,15 +121,13 @@ namespace PriroRel.MyViews.Skia
             {
                 // Switching to text always drops the bitmaps. A repaint is skipped only when the
                 // text is unchanged and no bitmaps were shown.
-                bool g = (_Bitmaps.Count > 0);
-                DestoryBitmaps();
+                bool hadBitmaps = _Bitmaps.Count > 0;
+                DestroyBitmaps();
 
-                if (lines == _Lines && !g)
+                if (lines == _Lines && !hadBitmaps)
                 {
                     return;
                 }
-                _Lines = lines;
-
                 _Lines = lines;
 
                 // A count of zero falls back to 40 characters per line.
@@ -150,9 +148,9 @@ namespace PriroRel.MyViews.Skia
                 {
                     if (Parent == null)
                         return;
-                    var lbl = ((Xamarin.Forms.View)Parent);
-                    double ww = lbl.Width;
-                    double hh = lbl.Height;
+                    var parent = (Xamarin.Forms.View)Parent;
+                    double ww = parent.Width;
+                    double hh = parent.Height;
                     if (ww > 0 && hh > 0)
                     {
                         w = ww;
@@ -177,9 +175,8 @@ namespace PriroRel.MyViews.Skia
             _Click = evClick;
         }
 
-        private void TimeShiftTrackBarView_PaintSurface(object sender, SKPaintSurfaceEventArgs args)
+        private void SubtitlesSkiaView_PaintSurface(object sender, SKPaintSurfaceEventArgs args)
         {
-            var info = args.Info;
             var canvas = args.Surface.Canvas;
 
             float r = DisplayState.DipToPixels(Width);
@@ -203,14 +200,14 @@ namespace PriroRel.MyViews.Skia
                         {
                             foreach (var p in _Bitmaps)
                             {
-                                SKRect rrr;
+                                SKRect rect;
 
                                 // At scale 1 the rectangle comes straight from the fractional bitmap
                                 // coordinates. Otherwise it is scaled about its centre. For example,
                                 // left 0.2, right 0.4 at scale 1.5 gives 0.15 to 0.45.
                                 if (Engines.AVSettings.SubtitlesScale == 1.0f)
                                 {
-                                    rrr = new SKRect((int)(r * p.Left), (int)(b * p.Top),
+                                    rect = new SKRect((int)(r * p.Left), (int)(b * p.Top),
                                     (int)(r * p.Right), (int)(b * p.Bottom));
                                 }
                                 else
@@ -220,18 +217,16 @@ namespace PriroRel.MyViews.Skia
                                     var x = (p.Right + p.Left) / 2.0f - w / 2.0f;
                                     var y = (p.Top + p.Bottom) / 2.0f - h / 2.0f;
 
-                                    rrr = new SKRect((int)(r * x), (int)(b * y),
+                                    rect = new SKRect((int)(r * x), (int)(b * y),
                                     (int)(r * (x + w)), (int)(b * (y + h)));
                                 }
 
-                                canvas.DrawBitmap((SKBitmap)p.Bitmap, rrr, paint);
+                                canvas.DrawBitmap((SKBitmap)p.Bitmap, rect, paint);
                             }
                         }
                     }
                     else if (!string.IsNullOrEmpty(_Lines))
                     {
-                        float l = _LeftBorder;
-
                         using (var paint = new SKPaint()
                         {
                             Style = SKPaintStyle.StrokeAndFill,
@@ -247,12 +242,11 @@ namespace PriroRel.MyViews.Skia
                             {
                                 cpl = v;
                             }
-                            float scale = 1;
                             // The text size is fitted so that up to 40 W characters span the width
                             // inside the borders, and then the user subtitle scale is applied.
                             var wTest = DisplayState.DipToPixels(paint.MeasureText("WWWWW")) * (float)Math.Min(40, _CharsPerLine) / 5.0f;
 
-                            scale = (float)((float)(r - _LeftBorder * 2) / (float)wTest);
+                            float scale = (r - _LeftBorder * 2) / wTest;
 
                             paint.TextSize = paint.TextSize * scale * Engines.AVSettings.SubtitlesScale;
                             wTest = paint.MeasureText("WWWWW") * _CharsPerLine / 5.0f;
@@ -323,7 +317,7 @@ namespace PriroRel.MyViews.Skia
                     // Twelve pixels are subtracted after the font ascent so the glyphs sit near
                     // the line top.
                     float y1 = t - paint.FontMetrics.Top - 12f + borderWidth / 2f;
-                    if (Engines.AVSettings.bSubtititlesBackRect)
+                    if (Engines.AVSettings.bSubtitlesBackRect)
                     {
                         float onePixelWidth = ww / ss.Length;
 

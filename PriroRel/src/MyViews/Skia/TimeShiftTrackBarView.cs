@@ -25,14 +25,14 @@ namespace PriroRel.MyViews.Skia
         private SKColor _SecondColor = MyColors.SecondColor.ToSkColor();
         private SKColor _ThirdColor = MyColors.ThirdColor.ToSkColor();
         private SKColor _MainColorDisabled = MyColors.ThirdColor.ToSkColor();
-        private SKColor _FulledBackground = MyColors.TsScaleBufferFullness.ToSkColor();
+        private SKColor _FilledBackground = MyColors.TsScaleBufferFullness.ToSkColor();
 
         public TimeShiftTrackBarView()
         {
             _FormsMyControlHelper = new FormsMyControlHelper(this, Xamarin.Forms.Color.Transparent);
             _FormsMyControlHelper.IsFocusable = false;
-            _FormsMyControlHelper.IsPressEfect = false;
-            _FormsMyControlHelper.IsFocusEfect = false;
+            _FormsMyControlHelper.IsPressEffect = false;
+            _FormsMyControlHelper.IsFocusEffect = false;
             // Drawing happens only in the paint handler; model changes reach the screen through
             // InvalidateFromModel.
             this.PaintSurface += TimeShiftTrackBarView_PaintSurface;
@@ -103,7 +103,7 @@ namespace PriroRel.MyViews.Skia
                     // buffer only the frame is shown.
                     if (_Model._UtcBeginTime != DateTime.MinValue
                         && DrawScale(canvas))
-                        DrawCusor(canvas);
+                        DrawCursor(canvas);
                 }
             }
         }
@@ -116,10 +116,8 @@ namespace PriroRel.MyViews.Skia
             // 10 px padding top and bottom.
             _Model._VertPadding = height / 4f;
 
-            SKRect r = new SKRect(_Model._HorPadding, _Model._VertPadding,
+            return new SKRect(_Model._HorPadding, _Model._VertPadding,
                 width - _Model._HorPadding - 1, height - _Model._VertPadding);
-
-            return r;
         }
 
         private bool DrawScale(SKCanvas canvas)
@@ -142,14 +140,14 @@ namespace PriroRel.MyViews.Skia
                 endEventIndex = events.FindEventForTime(_Model._UtcEndTime);
             }
 
-            if (_Model.IsTimeshiftPressent())
+            if (_Model.IsTimeshiftPresent())
             {
                 ts = true;
                 using (var backgroundPointsPaint = new SKPaint()
                 {
                     Style = SKPaintStyle.Fill,
 
-                    Color = _FulledBackground
+                    Color = _FilledBackground
                 })
                 {
                     using (SKPath bgPath = new SKPath())
@@ -206,7 +204,7 @@ namespace PriroRel.MyViews.Skia
             return ts;
         }
 
-        private void DrawCusor(SKCanvas canvas)
+        private void DrawCursor(SKCanvas canvas)
         {
             float v = (float)_Model.TimeToIntCursor(_Model._UtcCurrentTime, _MainRect.Width);
 
@@ -214,15 +212,13 @@ namespace PriroRel.MyViews.Skia
 
             using (SKPath path = new SKPath())
             {
-                int h = 0;
-
                 // In the normal state the cursor is a thin filled bar with a frame. In any other
                 // state it is a wider stroked box that sticks out above and below the scale so it
                 // stays visible under a finger.
                 if (_Model._State == TimeShiftTrackBarModel.EState.Normal)
                 {
                     float h2 = (float)(Dimentions.TsCursorNormalHeight / 3.0);
-                    path.AddRect(new SKRect(v - h2, _MainRect.Top - h, v + h2, _MainRect.Bottom + h));
+                    path.AddRect(new SKRect(v - h2, _MainRect.Top, v + h2, _MainRect.Bottom));
 
                     using (var paint = new SKPaint()
                     {

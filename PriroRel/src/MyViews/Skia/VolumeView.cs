@@ -55,7 +55,7 @@ namespace PriroRel.MyViews.Skia
             }
         }
 
-        public void SetValume(double v)
+        public void SetVolume(double v)
         {
             if (v < 0)
                 v = 0;

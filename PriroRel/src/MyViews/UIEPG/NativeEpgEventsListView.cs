@@ -40,8 +40,8 @@ namespace PriroRel.MyViews.UIEPG
         {
             _FormsMyControlHelper = new FormsMyControlHelper(this, Color.Transparent);
 
-            _FormsMyControlHelper.IsPressEfect = false;
-            _FormsMyControlHelper.IsFocusEfect = false;
+            _FormsMyControlHelper.IsPressEffect = false;
+            _FormsMyControlHelper.IsFocusEffect = false;
             _FormsMyControlHelper.IsFocusable = true;
         }
 
@@ -50,7 +50,7 @@ namespace PriroRel.MyViews.UIEPG
             return true;
         }
 
-        public void IMyFocusable_OnFocuse(bool hasFocus)
+        public void IMyFocusable_OnFocus(bool hasFocus)
         {
             _FormsMyControlHelper.OnFocused3(hasFocus);
             if (NavRenderer != null)

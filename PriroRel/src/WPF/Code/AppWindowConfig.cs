@@ -50,8 +50,7 @@ namespace PriroRel.WPF.Code
 
             bool success = false;
             System.Windows.Rect pos = internalLoadWindowPosition(def, ref success);
-            CPC.UIOptions.EStartupWindowPosition spos = CPC.UIOptions.StartupWindowPosition;
-            switch (spos)
+            switch (CPC.UIOptions.StartupWindowPosition)
             {
                 case CPC.UIOptions.EStartupWindowPosition.Default:
                     fs_def = false;
@@ -93,18 +92,18 @@ namespace PriroRel.WPF.Code
             string wp = CPC.UIOptions.Ini.ReadString("MainAppWnd", "pos", "");
             if (!string.IsNullOrEmpty(wp))
             {
-                string[] a = wp.Split(':');
-                if (a.Length == 4)
+                string[] fields = wp.Split(':');
+                if (fields.Length == 4)
                 {
                     double x = def.X;
                     double y =def.Y;
                     double width = def.Width;
                     double height = def.Height;
 
-                    double.TryParse(a[0], out x);
-                    double.TryParse(a[1], out y);
-                    double.TryParse(a[2], out width);
-                    double.TryParse(a[3], out height);
+                    double.TryParse(fields[0], out x);
+                    double.TryParse(fields[1], out y);
+                    double.TryParse(fields[2], out width);
+                    double.TryParse(fields[3], out height);
 
                     if (Monitors.Check(x, y, width, height))
                     {
@@ -155,11 +154,11 @@ namespace PriroRel.WPF.Code
             int x = CPC.UI.DisplayState.DipToPixels(w.Left + w.Width / 2);
             int y = CPC.UI.DisplayState.DipToPixels(w.Top + w.Height / 2);
 
-            foreach (var a in screens)
+            foreach (var screen in screens)
             {
-                if (a.Left <= x && a.Left + a.Width >= x && a.Top <= y && a.Top + a.Height >= y)
+                if (screen.Left <= x && screen.Left + screen.Width >= x && screen.Top <= y && screen.Top + screen.Height >= y)
                 {
-                    return a;
+                    return screen;
                 }
             }
 
@@ -173,18 +172,18 @@ namespace PriroRel.WPF.Code
         /// -2000 with width 800 spans -1980 to -1200, so it misses a single screen at 0..1920 and
         /// is rejected.
         /// </summary>
-        internal static bool Check(double left, double top, double with, double height)
+        internal static bool Check(double left, double top, double width, double height)
         {
             int intLeft = CPC.UI.DisplayState.DipToPixels(left);
             int intTop = CPC.UI.DisplayState.DipToPixels(top);
-            int intWith = CPC.UI.DisplayState.DipToPixels(with);
+            int intWidth = CPC.UI.DisplayState.DipToPixels(width);
             int intHeight = CPC.UI.DisplayState.DipToPixels(height);
 
             intHeight -= 20;
-            intWith -= 20;
+            intWidth -= 20;
             intTop += 20;
             intLeft += 20;
-            int intRight = intLeft + intWith;
+            int intRight = intLeft + intWidth;
             int intBottom = intTop + intHeight;
 
             if (intLeft >= intRight || intBottom <= intTop)

@@ -73,7 +73,7 @@ namespace PriroRel.WPF.Code
         /// Each getter loads its icon on the first call and returns the same instance afterwards,
         /// until OnDestroy clears it.
         /// </summary>
-        public static System.Windows.Media.ImageSource GetAttrImage_Favotite()
+        public static System.Windows.Media.ImageSource GetAttrImage_Favorite()
         {
             if (g_AttrImage_Favorite == null)
             {
@@ -126,21 +126,21 @@ namespace PriroRel.WPF.Code
         public static System.Windows.Media.ImageSource WpfMyImage(string s)
         {
             System.Windows.Media.ImageSource v = null;
-            if (_UwpUIImagesCache.TryGetValue(s, out v))
+            if (_UIImagesCache.TryGetValue(s, out v))
             {
                 return v;
             }
 
             v = new System.Windows.Media.Imaging.BitmapImage(new Uri(s));
 
-            _UwpUIImagesCache[s] = v;
+            _UIImagesCache[s] = v;
 
             return v;
         }
 
         public static void ResetCache()
         {
-            _UwpUIImagesCache.Clear();
+            _UIImagesCache.Clear();
         }
 
         /// <summary>
@@ -185,6 +185,6 @@ namespace PriroRel.WPF.Code
             return ret;
         }
 
-        static Dictionary<string, System.Windows.Media.ImageSource> _UwpUIImagesCache = new Dictionary<string, System.Windows.Media.ImageSource>();
+        static Dictionary<string, System.Windows.Media.ImageSource> _UIImagesCache = new Dictionary<string, System.Windows.Media.ImageSource>();
     }
 }

@@ -37,14 +37,14 @@ namespace PriroRel.WPF.NativeViews.Helpers
         {
             DELTA_X = deltaX;
             _View = view;
-            _View.MouseDown += NativeScrollViewRenderer_PointerPressed;
-            _View.MouseUp += NativeScrollViewRenderer_PointerReleased;
+            _View.MouseDown += _View_PointerPressed;
+            _View.MouseUp += _View_PointerReleased;
         }
 
         public void DoneEvents()
         {
-            _View.MouseDown -= NativeScrollViewRenderer_PointerPressed;
-            _View.MouseUp -= NativeScrollViewRenderer_PointerReleased;
+            _View.MouseDown -= _View_PointerPressed;
+            _View.MouseUp -= _View_PointerReleased;
             _View = null;
         }
 
@@ -52,23 +52,23 @@ namespace PriroRel.WPF.NativeViews.Helpers
         {
             if (_View == null)
                 return;
-            Point Pos = e.GetPosition(_View);
+            Point pos = e.GetPosition(_View);
             switch (action)
             {
                 case MyViews.Helpers.EMyTouchActions.Down:
                     _DownTime = DateTime.UtcNow;
                     // The same DELTA_X shift is applied on release, so dx compares positions in
                     // one coordinate space.
-                    _DownX = Pos.X - DELTA_X;
-                    _DownY = Pos.Y;
+                    _DownX = pos.X - DELTA_X;
+                    _DownY = pos.Y;
                     OnTouch?.Invoke(_DownX, _DownY);
                     return;
                 case MyViews.Helpers.EMyTouchActions.Cancel:
                     _DownTime = DateTime.MaxValue;
                     break;
                 case MyViews.Helpers.EMyTouchActions.Up:
-                    double dx = (Pos.X - DELTA_X) - _DownX;
-                    double dy = Pos.Y - _DownY;
+                    double dx = (pos.X - DELTA_X) - _DownX;
+                    double dy = pos.Y - _DownY;
                     // For example, a press at (100,200) and a release at (110,205) with a 21.6
                     // limit counts as stationary. The release is marked handled whether or not the
                     // hold was long enough.
@@ -90,13 +90,13 @@ namespace PriroRel.WPF.NativeViews.Helpers
             return DateTime.UtcNow - _DownTime > Dimentions.LONG_TOUCH_MIN_TIME;
         }
 
-        private void NativeScrollViewRenderer_PointerReleased(object sender, MouseButtonEventArgs e)
+        private void _View_PointerReleased(object sender, MouseButtonEventArgs e)
         {
             if (e.ChangedButton == MouseButton.Left)
                 OnMyTouch(sender, e, MyViews.Helpers.EMyTouchActions.Up);
         }
 
-        private void NativeScrollViewRenderer_PointerPressed(object sender, MouseButtonEventArgs e)
+        private void _View_PointerPressed(object sender, MouseButtonEventArgs e)
         {
             if (e.ChangedButton == MouseButton.Left)
             {

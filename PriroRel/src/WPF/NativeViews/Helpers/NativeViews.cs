@@ -46,7 +46,7 @@ namespace PriroRel.WPF.NativeViews.Helpers
         /// The Color background type paints this value, which starts as Transparent and is set by
         /// MySetBackgroundColor.
         /// </summary>
-        private Xamarin.Forms.Color _OrigenalBackground = Xamarin.Forms.Color.Transparent;
+        private Xamarin.Forms.Color _OriginalBackground = Xamarin.Forms.Color.Transparent;
         internal ViewBackgroundHelper(Panel c, bool touchNeeded, MyViews.Helpers.IChangeColor icc)
         {
             _Control = c;
@@ -61,7 +61,7 @@ namespace PriroRel.WPF.NativeViews.Helpers
         /// </summary>
         public void MySetBackgroundColor(Xamarin.Forms.Color color)
         {
-            _OrigenalBackground = color;
+            _OriginalBackground = color;
             _Control.Background = new SolidColorBrush(color.FormsColor2WPF());
         }
 
@@ -95,7 +95,7 @@ namespace PriroRel.WPF.NativeViews.Helpers
                     _Control.Background = new SolidColorBrush() { Color = MyColors.DebugTransparent20.FormsColor2WPF() };
                     break;
                 case MyViews.NativeGradiendBackground.EBackgroundType.Color:
-                    _Control.Background = new SolidColorBrush() { Color = _OrigenalBackground.FormsColor2WPF() };
+                    _Control.Background = new SolidColorBrush() { Color = _OriginalBackground.FormsColor2WPF() };
                     break;
                 case MyViews.NativeGradiendBackground.EBackgroundType.Main2:
                     _Control.Background = Resources.WpfBackgroudManager.GetBackground(Resources.FtvBackgroudManager.EType.Global);
@@ -130,7 +130,7 @@ namespace PriroRel.WPF.NativeViews.Helpers
         /// Holds the event Timestamp, in milliseconds, of the last left press, or -1 when no press
         /// is pending. Each release resets it.
         /// </summary>
-        private int _PresseTime = -1;
+        private int _PressTime = -1;
         public RendererNavigationHelper(FrameworkElement control, Xamarin.Forms.View v, MyViews.Helpers.FormsMyControlHelper helper)
         {
             _View = v;
@@ -148,7 +148,7 @@ namespace PriroRel.WPF.NativeViews.Helpers
             // Mouse handlers are attached only for controls that need touch, a press effect or
             // clicks, and the Forms view is made to accept input. ResetControl repeats the same
             // flag tests to detach them.
-            if (_FormsMyControlHelper.IsTouchNeeded || _FormsMyControlHelper.IsPressEfect || _FormsMyControlHelper.IsClickable)
+            if (_FormsMyControlHelper.IsTouchNeeded || _FormsMyControlHelper.IsPressEffect || _FormsMyControlHelper.IsClickable)
             {
                 _View.InputTransparent = false;
                 _Control.MouseDown += _Control_PointerPressed;
@@ -163,12 +163,12 @@ namespace PriroRel.WPF.NativeViews.Helpers
 
         public bool IsTouchOrClickNeeded()
         {
-            return _FormsMyControlHelper.IsTouchNeeded || _FormsMyControlHelper.IsPressEfect || _FormsMyControlHelper.IsClickable;
+            return _FormsMyControlHelper.IsTouchNeeded || _FormsMyControlHelper.IsPressEffect || _FormsMyControlHelper.IsClickable;
         }
 
         public void ResetControl()
         {
-            if (_FormsMyControlHelper.IsTouchNeeded || _FormsMyControlHelper.IsPressEfect || _FormsMyControlHelper.IsClickable)
+            if (_FormsMyControlHelper.IsTouchNeeded || _FormsMyControlHelper.IsPressEffect || _FormsMyControlHelper.IsClickable)
             {
                 _Control.MouseDown -= _Control_PointerPressed;
                 _Control.MouseUp -= _Control_PointerReleased;
@@ -197,8 +197,8 @@ namespace PriroRel.WPF.NativeViews.Helpers
             bool handled = false;
             // For example, a press at Timestamp 1000 and a release at 1700 with a 500 ms minimum
             // gives a long click. The handled flag then stops the ordinary click below.
-            if (e.ChangedButton == MouseButton.Left && _FormsMyControlHelper.IsLongClickable && _PresseTime > 0 &&
-                e.Timestamp - _PresseTime >= Dimentions.LONG_TOUCH_MIN_TIME.TotalMilliseconds)
+            if (e.ChangedButton == MouseButton.Left && _FormsMyControlHelper.IsLongClickable && _PressTime > 0 &&
+                e.Timestamp - _PressTime >= Dimentions.LONG_TOUCH_MIN_TIME.TotalMilliseconds)
             {
                 _FormsMyControlHelper.CallLongClick();
                 e.Handled = true;
@@ -224,18 +224,17 @@ namespace PriroRel.WPF.NativeViews.Helpers
                     e.Handled = true;
                 }
             }
-            if (_FormsMyControlHelper.IsPressEfect)
+            if (_FormsMyControlHelper.IsPressEffect)
             {
                 _FormsMyControlHelper.OnReleased();
             }
             // A click fires only for a left release that did not already produce a long click.
-            if (e.ChangedButton == MouseButton.Left && _FormsMyControlHelper.IsClickable && !handled &&
-                _FormsMyControlHelper.IsClickable)
+            if (e.ChangedButton == MouseButton.Left && _FormsMyControlHelper.IsClickable && !handled)
             {
                 _FormsMyControlHelper.CallClick();
                 e.Handled = true;
             }
-            _PresseTime = -1;
+            _PressTime = -1;
         }
 
         private void _Control_MouseLeave(object sender, MouseEventArgs e)
@@ -263,7 +262,7 @@ namespace PriroRel.WPF.NativeViews.Helpers
             if (e.ChangedButton == MouseButton.Left)
             {
                 // Only left presses start the long-click timer.
-                _PresseTime = e.Timestamp;
+                _PressTime = e.Timestamp;
             }
             if (_FormsMyControlHelper.IsTouchNeeded)
             {
@@ -285,7 +284,7 @@ namespace PriroRel.WPF.NativeViews.Helpers
 
                 e.Handled = a != MyViews.Helpers.EMyTouchActions.Unknow;
             }
-            if (_FormsMyControlHelper.IsPressEfect)
+            if (_FormsMyControlHelper.IsPressEffect)
             {
                 _FormsMyControlHelper.OnPressed();
             }

@@ -124,8 +124,8 @@ namespace PriroRel.WPF.NativeViews.UIEPG
             // the channel-list state, and a channel opens through the model.
             if (_Nodes[row].IsFolder)
             {
-                var node2 = _Nodes[row].Node.Nodes[0];
-                CPC.UI.UIChList.State.Set2(node2, true, false);
+                var firstChild = _Nodes[row].Node.Nodes[0];
+                CPC.UI.UIChList.State.Set2(firstChild, true, false);
             }
             else
             {
@@ -165,9 +165,9 @@ namespace PriroRel.WPF.NativeViews.UIEPG
             if (top < 0)
                 top = 0;
             var screenHeightDip = _View._Model.WindowHeightDip;
-            var botton = top + screenHeightDip;
+            var bottom = top + screenHeightDip;
             var visibleRowStart = (int)(top / _State.RowHeightDip);
-            var visibleRowFinish = (int)((botton + _State.RowHeightDip - 1) / _State.RowHeightDip - 1);
+            var visibleRowFinish = (int)((bottom + _State.RowHeightDip - 1) / _State.RowHeightDip - 1);
             if (visibleRowFinish >= _Nodes.Count)
                 visibleRowFinish = _Nodes.Count - 1;
 
@@ -192,13 +192,13 @@ namespace PriroRel.WPF.NativeViews.UIEPG
                 {
                     drawingContext.PushTransform(new System.Windows.Media.TranslateTransform(0, -croppedTop));
 
-                    var clipedRect1 = new Rect(0, croppedTop, textRectW, _View.Height);
-                    drawingContext.PushClip(new System.Windows.Media.RectangleGeometry(clipedRect1));
+                    var clippedRect = new Rect(0, croppedTop, textRectW, _View.Height);
+                    drawingContext.PushClip(new System.Windows.Media.RectangleGeometry(clippedRect));
 
                     // A stroke with a transparent pen makes the drawing's bounds cover the whole
                     // clip area. The DrawingImage takes its size from those bounds, so the scale
                     // under Stretch.Fill stays fixed.
-                    drawingContext.DrawRectangle(null, new System.Windows.Media.Pen(System.Windows.Media.Brushes.Transparent, 1), clipedRect1);
+                    drawingContext.DrawRectangle(null, new System.Windows.Media.Pen(System.Windows.Media.Brushes.Transparent, 1), clippedRect);
 
                     // The highlight is drawn only when the focused row is in the visible range.
                     // Folders use FocusedColor and channels use EpgActiveButNotFocusedColor.
@@ -209,7 +209,7 @@ namespace PriroRel.WPF.NativeViews.UIEPG
                         if (_Nodes.Count > 0 && curInd >= visibleRowStart && curInd <= visibleRowFinish)
                         {
                             float ry = (float)(curInd * _State.RowHeightDip);
-                            var rcFocus = new Rect(CPC.UIOptions.RightMenuMode ? -50 : 0, ry, textRectW + (CPC.UIOptions.RightMenuMode ? 0 : 0), _State.RowHeightDip);
+                            var rcFocus = new Rect(CPC.UIOptions.RightMenuMode ? -50 : 0, ry, textRectW, _State.RowHeightDip);
 
                             var focBrush = MyColors.FocusedColor.FormsColor2WPF();
                             if (!_Nodes[_State.FocusedRowIndex].IsFolder)
@@ -237,7 +237,7 @@ namespace PriroRel.WPF.NativeViews.UIEPG
                         {
                             var nodeData = _Nodes[i];
                             var node = nodeData.Node;
-                            var x = (float)0;
+                            float x = 0;
 
                             // A logo with zero width is treated as missing.
                             var img = WpfChListImages.UpdateLogoImage(node);
@@ -303,7 +303,7 @@ namespace PriroRel.WPF.NativeViews.UIEPG
             return new System.Windows.Media.FormattedText(text,
                         System.Globalization.CultureInfo.CurrentCulture,
                         System.Windows.FlowDirection.LeftToRight,
-                        new System.Windows.Media.Typeface(((System.Windows.Controls.Control)App.g_UiWindow).FontFamily.Source),
+                        new System.Windows.Media.Typeface(App.g_UiWindow.FontFamily.Source),
                         _FontSize, fontBrush, CPC.UI.DisplayState.Density) { MaxTextWidth = maxWidth, MaxTextHeight = maxHeight, TextAlignment = System.Windows.TextAlignment.Left, Trimming = System.Windows.TextTrimming.CharacterEllipsis };
         }
         /// <summary>
@@ -397,7 +397,7 @@ namespace PriroRel.WPF.NativeViews.UIEPG
         }
 
 
-        public int GetRequestHight()
+        public int GetRequestHeight()
         {
             // For example, a font size of 14.7 gives a height of 15.
             return (int)_FontSize + 1;
@@ -450,7 +450,7 @@ namespace PriroRel.WPF.NativeViews.UIEPG
                             if (x > 0)
                             {
                                 var r = new System.Windows.Media.FormattedText(Tools.TimeFormat.ShortTimeStringUtc(start.ToLocalTime()), System.Globalization.CultureInfo.CurrentCulture,
-                                    System.Windows.FlowDirection.LeftToRight, new System.Windows.Media.Typeface(((System.Windows.Controls.Control)App.g_UiWindow).FontFamily.Source), _FontSize, _FontColor, CPC.UI.DisplayState.Density);
+                                    System.Windows.FlowDirection.LeftToRight, new System.Windows.Media.Typeface(App.g_UiWindow.FontFamily.Source), _FontSize, _FontColor, CPC.UI.DisplayState.Density);
                                 r.TextAlignment = System.Windows.TextAlignment.Left;
                                 r.Trimming = System.Windows.TextTrimming.CharacterEllipsis;
                                 drawingContext.DrawText(r, new System.Windows.Point(x, -1));

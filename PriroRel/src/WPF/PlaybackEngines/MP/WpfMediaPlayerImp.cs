@@ -129,7 +129,7 @@ namespace PriroRel.WPF.PlaybackEngines.MP
         /// places it at the DIP equivalent of (100, 50). The zoom, update, foreground and shift
         /// arguments are not used here.
         /// </summary>
-        public void MyLayout2(int l, int t, int r, int b, float zoom, bool focrceUpdate, bool needToForegroundInWPF, int shiftX, int shiftY)
+        public void MyLayout2(int l, int t, int r, int b, float zoom, bool forceUpdate, bool needToForegroundInWPF, int shiftX, int shiftY)
         {
             if (_MediaElement != null)
             {
@@ -404,7 +404,7 @@ namespace PriroRel.WPF.PlaybackEngines.MP
         /// <summary>
         /// One lock object shared by every instance, guarding the static buffering end time.
         /// </summary>
-        static object _Sync = 10;
+        static object _Sync = new object();
 
         /// <summary>
         /// MinValue while buffering is under way or before it has ever ended. OnBufferingEnd stores
@@ -615,7 +615,7 @@ namespace PriroRel.WPF.PlaybackEngines.MP
         /// <summary>
         /// Removes the stack layout from the panel and leaves the element itself alone.
         /// </summary>
-        public override void OnDestorySurface()
+        public override void OnDestroySurface()
         {
             lock (this)
             {
@@ -642,7 +642,7 @@ namespace PriroRel.WPF.PlaybackEngines.MP
             }
         }
 
-        public override BaseEngineCP.IEqualizerImplementation GetOrCreaeteEqualizer(bool force, out bool isPossibleNow)
+        public override BaseEngineCP.IEqualizerImplementation GetOrCreateEqualizer(bool force, out bool isPossibleNow)
         {
             isPossibleNow = false;
             return null;
@@ -744,13 +744,13 @@ namespace PriroRel.WPF.PlaybackEngines.MP
                     try
                     {
                         TimeSpan position;
-                        TimeSpan _Duration = SafeGetDuration(out position);
+                        TimeSpan duration = SafeGetDuration(out position);
 
-                        if (_Duration > TimeSpan.Zero)
+                        if (duration > TimeSpan.Zero)
                         {
-                            double bitratePerSecondMsec = _Duration.TotalMilliseconds;
+                            double durationMsec = duration.TotalMilliseconds;
 
-                            if (bitratePerSecondMsec > 0)
+                            if (durationMsec > 0)
                             {
                                 double presentMsec = position.TotalMilliseconds;
                                 if (presentMsec < 0)
@@ -760,7 +760,7 @@ namespace PriroRel.WPF.PlaybackEngines.MP
                                 tss.m_UtcEngineStartTime = _LastSetChannelTime;
                                 tss.m_UtcViewTime = System.DateTime.UtcNow;
                                 tss.m_UtcBeginTime = tss.m_UtcViewTime - TimeSpan.FromMilliseconds(presentMsec);
-                                tss.m_UtcEndTime = tss.m_UtcBeginTime + TimeSpan.FromMilliseconds(bitratePerSecondMsec);
+                                tss.m_UtcEndTime = tss.m_UtcBeginTime + TimeSpan.FromMilliseconds(durationMsec);
                                 tss.m_BufferUsedPercent = 100;
                             }
                             else
