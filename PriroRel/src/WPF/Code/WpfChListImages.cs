@@ -63,7 +63,7 @@ namespace PriroRel.WPF.Code
             return WpfMyImage(name);
         }
 
-        //*************************** attributies
+        //*************************** attributes
         private static System.Windows.Media.ImageSource g_AttrImage_Favorite = null;
         private static System.Windows.Media.ImageSource g_AttrImage_Archive = null;
         private static System.Windows.Media.ImageSource g_AttrImage_ParentControl = null;
