@@ -74,7 +74,7 @@ class App : Application
         g_TvWindow.Show();
         g_UiWindow.Show();
         if (model.Nodes.Count > 0)
-            player.Play(new PlayParams { Url = model.Nodes[0].Node.Channel.Url });
+            model.IGridForChList_OpenChannelByNodeIndex(0);
         app.Run(g_UiWindow);
     }
 }
